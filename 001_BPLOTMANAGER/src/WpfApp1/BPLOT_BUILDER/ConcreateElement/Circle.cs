@@ -1,0 +1,58 @@
+using System.Windows.Controls;
+
+namespace BPLOT_BUILDER.ConcreateElement
+{
+    class Circle : Element
+    {
+        private new double centerX { get { return Canvas.GetLeft(this.bounds) + (this.bounds.Width / 2); } }
+        private new double centerY { get { return Canvas.GetTop(this.bounds) + (this.bounds.Height / 2); } }
+        private double radiusW { get { return this.bounds.Width - 10; } }
+        private double radiusH { get { return this.bounds.Height - 10; } }
+        private int pitch { get; set; }
+        public Circle(int pitch, int dot_size, System.Windows.Shapes.Ellipse s, bool a4): base(dot_size, a4)
+        {
+            this.pitch = pitch;
+            add_shape(s);
+            bounds.Width = s.Width;
+            bounds.Height = s.Height;
+            Canvas.SetLeft(bounds, Canvas.GetLeft(s));
+            Canvas.SetTop(bounds, Canvas.GetTop(s));
+        }
+
+        public override void move_shape(int x, int y)
+        {
+            this.shapes.ForEach((s) =>
+            {
+                var e = (System.Windows.Shapes.Ellipse)s;
+                Canvas.SetLeft(e, Canvas.GetLeft(e) + x);
+                Canvas.SetTop(e, Canvas.GetTop(e) + y);
+            });
+        }
+
+        public override int Change_Scale(int corner, System.Windows.Point p)
+        {
+            int result = base.Change_Scale(corner, p);
+            if (this.shapes.Count == 0 || this.shapes[0] as System.Windows.Shapes.Ellipse == null) return -1;
+            var e = this.shapes[0] as System.Windows.Shapes.Ellipse;
+            e.Width = radiusW;
+            e.Height = radiusH;
+            Canvas.SetLeft(e, Canvas.GetLeft(bounds) + 5);
+            Canvas.SetTop(e, Canvas.GetTop(bounds) + 5);
+            return result;
+        }
+        public override string get_bplot_str()
+        {
+            string str = "";
+            str += $"dot {dot_size}\r\n";
+            var cmX = PixcelToCmX(centerX);
+            var cmY = PixcelToCmY(centerY);
+            var cmW = PixcelToCmW(radiusW / 2);
+            var cmH = PixcelToCmH(radiusH / 2);
+            if (radiusW == radiusH)
+                str += $"circle {cmX:f2} {cmY:f2} {cmW:f2} {0} {360} {2.2}";
+            else
+                str += $"ellipse {cmX:f2} {cmY:f2} {cmW:f2} {cmH:f2} {0} {360} {2.2}";
+            return str;
+        }
+    }
+}
