@@ -152,7 +152,7 @@ namespace BPLOT_BUILDER
 
         protected double PixcelToCmH(double pixcel)
         {
-            return pixcel / 762 * 25.06;
+            return pixcel / 710 * 25.06;
         }
 
         //点が四隅のどれかの近くにあるかを判定

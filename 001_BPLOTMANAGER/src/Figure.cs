@@ -108,6 +108,10 @@ namespace BPLOT_BUILDER
             {
                 return new ConcreateFigure.Braille(lines, start, end);
             }
+            else if (Regex.IsMatch(line, @"^(\s*(paste))(\s+[\x20-\x7F]+){5}$\s*"))
+            {
+                return new ConcreateFigure.Paste(lines, start, end);
+            }
             else
             {
                 return new Figure(lines, start, end);

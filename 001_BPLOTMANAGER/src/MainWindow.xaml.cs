@@ -30,6 +30,7 @@ namespace BPLOT_BUILDER
         public MainWindow()
         {
             InitializeComponent();
+            set_font();
             DataContext = bplot_data;
             mouse_down_position = new Point(-1, -1);
             var args = Environment.GetCommandLineArgs();
@@ -523,7 +524,18 @@ namespace BPLOT_BUILDER
 
             var setting = new Setting();
             setting.ShowDialog();
+            set_font();
 
+        }
+
+        //設定のフォントをテキストタブのエディタに反映する。FONTが""の間はConsolasのまま
+        private void set_font()
+        {
+            if (Properties.Settings.Default.FONT != "")
+            {
+                textBox.FontFamily = new FontFamily(Properties.Settings.Default.FONT);
+            }
+            textBox.FontSize = Properties.Settings.Default.FONT_SIZE;
         }
         public static RoutedCommand ExportPS_command = new RoutedCommand();
 
@@ -596,7 +608,7 @@ namespace BPLOT_BUILDER
                 e.CanExecute = false;
                 return;
             }
-            else if (!bplot_data.elements.Any(el => el.selected) || !bplot_data.figures.Any(f => f.selected))
+            else if (!bplot_data.elements.Any(el => el.selected) && !bplot_data.figures.Any(f => f.selected))
             {
                 e.CanExecute = false;
                 return;
@@ -892,6 +904,7 @@ namespace BPLOT_BUILDER
             {
                 var path = ofd.FileName;
                 var filename = System.IO.Path.GetFileName(path);
+                bplot_data.update_bplot_str();
                 string paste = $"paste {filename} 0 0 1 1\r\n";
                 File.Copy(path,bplot_data.dir+"\\"+filename);
                 var list = bplot_data.bplot_contents.Split(new string[]{"\r\n"},StringSplitOptions.None);
@@ -916,13 +929,18 @@ namespace BPLOT_BUILDER
 
         private void btn_Kana_Checked(object sender, RoutedEventArgs e)
         {
-            bplot_data.OnPropertyChanged("BrailleText");
+            if(bplot_data!=null)
+            {
+                bplot_data.kana = true;
+                bplot_data.OnPropertyChanged("BrailleText");
+            }
         }
 
         private void btn_NABCC_Checked(object sender, RoutedEventArgs e)
         {
             if(bplot_data!=null)
             {
+                bplot_data.kana = false;
                 bplot_data.OnPropertyChanged("BrailleText");
             }
         }

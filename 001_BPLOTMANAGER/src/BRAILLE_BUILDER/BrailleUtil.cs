@@ -17,10 +17,12 @@ namespace BPLOT_BUILDER {
             for (int i = 0; i < (cs.Length); i++) {
                 string a = "";
                 if (i < (cs.Length - 1)) {
-                    if (cs[i] == '"' || cs[i] == '\'' || cs[i] == '@' || cs[i] == '^' || cs[i] == '.' || cs[i] == '5' || cs[i] == '4') {
+                    if (cs[i] == '"' || cs[i] == '\'' || cs[i] == '@' || cs[i] == '^' || cs[i] == '.' || cs[i] == '5' || cs[i] == '4' || cs[i] == ',' || cs[i] == '_') {
                         a = String.Format("{0}{1}", cs[i], cs[i + 1]);
-                        str += NABCCchartoKana(a); i++;
-                        continue;
+                        if (NABCCchartoKana(a) != "") {
+                            str += NABCCchartoKana(a); i++;
+                            continue;
+                        }
                     }
                 }
                 a = String.Format("{0}", cs[i]);
@@ -214,6 +216,7 @@ namespace BPLOT_BUILDER {
                 case "5": return "？";
                 case "6": return "！";
                 case "33": return "＝";
+                case " ": case "　": return " ";
 
                 default: return "";
             }
@@ -423,6 +426,7 @@ namespace BPLOT_BUILDER {
                 case "！": return "6";
                 case "＝": return "33";
                 case "＋": return "5";
+                case " ": case "　": return " ";
 
                 default: return "";
             }

@@ -108,8 +108,9 @@ namespace BPLOT_BUILDER.ConcreateFigure
                 x = (4 + x / WIDTH * 588);
                 y = (66 + y / HEIGHT * 710);
             }
-            move((int)(x - position.X), (int)(y - position.Y));
-            BrailleUtil.moveBrailles(brailles, x - position.X, y - position.Y);
+            double dx = x - position.X, dy = y - position.Y;
+            move((int)dx, (int)dy);
+            BrailleUtil.moveBrailles(brailles, dx, dy);
         }
     }
 }

@@ -13,10 +13,10 @@ namespace BPLOT_BUILDER.ConcreateElement
         {
             this.pitch = pitch;
             add_shape(s);
-            bounds.Width = s.Width;
-            bounds.Height = s.Height;
-            Canvas.SetLeft(bounds, Canvas.GetLeft(s));
-            Canvas.SetTop(bounds, Canvas.GetTop(s));
+            bounds.Width = s.Width + 10;
+            bounds.Height = s.Height + 10;
+            Canvas.SetLeft(bounds, Canvas.GetLeft(s) - 5);
+            Canvas.SetTop(bounds, Canvas.GetTop(s) - 5);
         }
 
         public override void move_shape(int x, int y)
