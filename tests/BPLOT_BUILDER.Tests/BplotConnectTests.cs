@@ -39,6 +39,19 @@ namespace BPLOT_BUILDER.Tests
                 File.ReadAllLines(Path.ChangeExtension(path, ".out")));
         }
 
+        // プレビュー・Postscript・EdelPaper の各出力は、それを読む側が開くファイルに書かれる
+        [Fact]
+        public void each_mode_writes_the_file_its_reader_opens()
+        {
+            var path = write("dot 2\r\nplot 10 12\r\n");
+            Assert.Equal(0, BplotConnect.create_bitmap_file(path).ExitCode);
+            Assert.Equal(596 * 842 * 3 + 54, new FileInfo(Path.ChangeExtension(path, ".bmp")).Length);
+            Assert.Equal(0, BplotConnect.create_postscript_file(path).ExitCode);
+            Assert.StartsWith("%!PS", File.ReadAllText(Path.ChangeExtension(path, ".ps")));
+            Assert.Equal(0, BplotConnect.create_edel_file(path).ExitCode);
+            Assert.Equal("2 10 12 2", File.ReadAllText(Path.ChangeExtension(path, ".ps")).Trim());
+        }
+
         // 読めない行でBPLOTが止まると、その行がStandardErrorに入る
         [Fact]
         public void unreadable_line_fails_with_message()

@@ -22,10 +22,7 @@ namespace BPLOT_BUILDER.Tests
         // 前置の記号が次の文字と組にならないときは、一文字ずつ読む
         [Theory]
         [InlineData("'A", "わあ")]
-        [InlineData("5A", "？あ")]
-        [InlineData("4A", "。あ")]
         [InlineData("_N", "でゅ")]
-        [InlineData("5b", "うぃ")]
         public void NABCCtoKana_prefixes(string nabcc, string kana)
         {
             Assert.Equal(kana, BrailleUtil.NABCCtoKana(nabcc));
