@@ -119,7 +119,8 @@ namespace BPLOT_BUILDER
             var state = BplotConnect.create_out_file(bplot_path);
             var out_path = Path.ChangeExtension(bplot_path, ".out");
             var dots = (state.ExitCode == 0 && File.Exists(out_path) ? File.ReadAllLines(out_path) : new string[0])
-                .Select(l => l.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)).Where(d => d.Length == 4).ToList();
+                .Select(l => l.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)).Where(d => d.Length == 4)
+                .Select(d => d.Select(v => double.Parse(v, CultureInfo.InvariantCulture)).ToArray()).ToList();
 
             var lines = bplot_contents.Split(new string[] { "\r\n", "\n" }, StringSplitOptions.None);
             int dot_size = 0;
@@ -142,11 +143,10 @@ namespace BPLOT_BUILDER
                 }
                 var figure = Figure.GetInstance(lines.Skip(start).Take(i - start + 1).ToArray(), start + 1, i + 1);
                 figure.SetWindow(0, 20.7f, 0, 25.06f);
-                foreach (var d in dots.Where(d => int.Parse(d[0]) >= figure.StartLine && int.Parse(d[0]) <= figure.EndLine))
+                //BPLOTの点 "<行> <x> <y> <大きさ>" のうち、この図形の行のもの
+                foreach (var d in dots.Where(d => d[0] >= figure.StartLine && d[0] <= figure.EndLine))
                 {
-                    double x = double.Parse(d[1], CultureInfo.InvariantCulture);
-                    double y = double.Parse(d[2], CultureInfo.InvariantCulture);
-                    figure.add_point(4 + x / 20.7 * 588, 66 + (25.06 - y) / 25.06 * 710, int.Parse(d[3]));
+                    figure.add_point(4 + d[1] / 20.7 * 588, 66 + (25.06 - d[2]) / 25.06 * 710, (int)d[3]);
                 }
                 figure.dot_size = dot_size;
                 figures.Add(figure);
