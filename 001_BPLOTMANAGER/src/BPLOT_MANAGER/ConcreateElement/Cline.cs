@@ -56,14 +56,14 @@ namespace BPLOT_BUILDER.ConcreateElement
 
         //自身が持つ全てのshapeを、pivotを中心にx,y方向に大きさを変える
         //ゴムひもの親(=Element)から呼ばれる 
-        public override void Change_Scale(int corner, double x, double y)
+        public override int Change_Scale(int corner, Point p)
         {
             var oldPosition = position;            //伸ばす前の原点の位置
             var oldW = bounds.Width;               //伸ばす前のx方向の幅
             var oldH = bounds.Height;              //伸ばす前のy方向の幅
 
                                                    // bounds(ゴムひもの外界矩形)を拡大する
-            base.Change_Scale(corner, x, y);
+            int result = base.Change_Scale(corner, p);
 
 
             //移動量を元に、含んでいる全てのpolylineも移動する
@@ -91,6 +91,7 @@ namespace BPLOT_BUILDER.ConcreateElement
                 polyline.Points[i] = new Point(X, Y);
 
             }
+            return result;
         }
         //文字列を出力する
         public override string get_bplot_str()

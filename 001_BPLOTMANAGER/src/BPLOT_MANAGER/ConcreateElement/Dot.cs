@@ -22,6 +22,12 @@ namespace BPLOT_BUILDER.ConcreateElement
             //外界矩形の成分に円記号をつける
             this.add_shape(s);
         }
+        //点の移動。命令の位置も動かす
+        public override void move(int x, int y)
+        {
+            base.move(x, y);
+            point = new Point(point.X + x, point.Y + y);
+        }
         // 点の命令文字列は、 dot 命令と plot 命令の二つ
         public override string get_bplot_str()
         {

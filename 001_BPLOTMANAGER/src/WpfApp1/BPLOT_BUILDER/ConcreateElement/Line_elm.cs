@@ -113,7 +113,6 @@ namespace BPLOT_BUILDER.ConcreateElement
                 line.Y1 = Canvas.GetTop(bounds) + bounds.Height - 5;
                 line.X2 = Canvas.GetLeft(bounds) + bounds.Width - 5;
                 line.Y2 = Canvas.GetTop(bounds) - 5;
-                return result;
             }
             //左上 - 右下
             else
@@ -122,8 +121,10 @@ namespace BPLOT_BUILDER.ConcreateElement
                 line.Y1 = Canvas.GetTop(bounds) - 5;
                 line.X2 = Canvas.GetLeft(bounds) + bounds.Width - 5;
                 line.Y2 = Canvas.GetTop(bounds) + bounds.Height - 5;
-                return result;
             }
+            //命令の座標も線に合わせる
+            __startX = (int)line.X1; __startY = (int)line.Y1; __endX = (int)line.X2; __endY = (int)line.Y2;
+            return result;
         }
     }
 }

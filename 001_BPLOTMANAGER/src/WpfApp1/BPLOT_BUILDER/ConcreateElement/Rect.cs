@@ -61,6 +61,10 @@ namespace BPLOT_BUILDER.ConcreateElement
             r.Height = (bounds.Height - 10) > 0 ? bounds.Height - 10 : 1;
             Canvas.SetLeft(r, Canvas.GetLeft(bounds) + 5);
             Canvas.SetTop(r, Canvas.GetTop(bounds) + 5);
+            //命令の中心と大きさも四角に合わせる
+            center = new Point(Canvas.GetLeft(r) + r.Width / 2, Canvas.GetTop(r) + r.Height / 2);
+            w = r.Width / 2;
+            h = r.Height / 2;
 
             return result;
         }
