@@ -19,8 +19,9 @@ namespace BPLOT_BUILDER {
                 if (i < (cs.Length - 1)) {
                     if (cs[i] == '"' || cs[i] == '\'' || cs[i] == '@' || cs[i] == '^' || cs[i] == '.' || cs[i] == '5' || cs[i] == '4' || cs[i] == ',' || cs[i] == '_') {
                         a = String.Format("{0}{1}", cs[i], cs[i + 1]);
-                        if (NABCCchartoKana(a) != "") {
-                            str += NABCCchartoKana(a); i++;
+                        string kana = NABCCchartoKana(a);
+                        if (kana != "") {
+                            str += kana; i++;
                             continue;
                         }
                     }
