@@ -187,8 +187,8 @@ namespace BPLOT_BUILDER
             Ellipse ellipse = new Ellipse();
             Canvas.SetLeft(ellipse, x - dotSize/2.0);
             Canvas.SetTop(ellipse, y - dotSize/2.0);
-            ellipse.Width = dotSize;
-            ellipse.Height= dotSize;
+            ellipse.Width = dotSize+1;
+            ellipse.Height= dotSize+1;
             ellipse.Fill = Brushes.White;
             dot_size = dotSize;
             ellipses.Add(ellipse);
@@ -266,9 +266,10 @@ namespace BPLOT_BUILDER
 
         public void move(int x, int y)
         {
-            if (Canvas.GetLeft(bounds) + x < 4 || Canvas.GetTop(bounds) + y < 66)
+            //boundsの余白5pxを除いた点の範囲で確かめる
+            if (Canvas.GetLeft(bounds) + 5 + x < 4 || Canvas.GetTop(bounds) + 5 + y < 66)
                 return;
-            if (Canvas.GetLeft(bounds) + x + bounds.Width > WIDTH + 4 || Canvas.GetTop(bounds) + y + bounds.Height > HEIGHT + 66)
+            if (Canvas.GetLeft(bounds) + x + bounds.Width - 5 > WIDTH + 4 || Canvas.GetTop(bounds) + y + bounds.Height - 5 > HEIGHT + 66)
                 return;
 
             ellipses.ForEach(e =>

@@ -514,6 +514,8 @@ namespace BPLOT_BUILDER
 
         private void textBox_TextChanged(object sender, TextChangedEventArgs e)
         {
+            //バインディングがbplot_contentsを入れただけなら書き換えではない
+            if (textBox.Text == bplot_data.bplot_contents){return;}
             bplot_data.changed_bplot_str = true;
             bplot_data.bplot_contents = textBox.Text;
 
@@ -709,6 +711,7 @@ namespace BPLOT_BUILDER
             {
                 var path = ofd.FileName;
                 bplot_data = new BplotData(path,canvas);
+                bplot_data.kana = btn_Kana.IsChecked.Value;
                     ProcessState state = BplotConnect.create_bitmap_file(bplot_data.bplot_path);
                     if (state.ExitCode==-99){
                         MessageBox.Show("BPLOT.exeの起動に失敗しました","BPLOT ERROR",MessageBoxButton.OK,MessageBoxImage.Hand);
@@ -876,6 +879,7 @@ namespace BPLOT_BUILDER
         public void NewFile_Excuted(object sender, ExecutedRoutedEventArgs e)
         {
             bplot_data = new BplotData(canvas);
+            bplot_data.kana = btn_Kana.IsChecked.Value;
                     ProcessState state = BplotConnect.create_bitmap_file(bplot_data.bplot_path);
                     if (state.ExitCode==-99){
                         MessageBox.Show("BPLOT.exeの起動に失敗しました","BPLOT ERROR",MessageBoxButton.OK,MessageBoxImage.Hand);
@@ -906,7 +910,11 @@ namespace BPLOT_BUILDER
                 var filename = System.IO.Path.GetFileName(path);
                 bplot_data.update_bplot_str();
                 string paste = $"paste {filename} 0 0 1 1\r\n";
-                File.Copy(path,bplot_data.dir+"\\"+filename);
+                //選んだ画像がすでにdirのものならコピーしない
+                if (!string.Equals(System.IO.Path.GetFullPath(path), System.IO.Path.GetFullPath(bplot_data.dir+"\\"+filename), StringComparison.OrdinalIgnoreCase))
+                {
+                    File.Copy(path,bplot_data.dir+"\\"+filename);
+                }
                 var list = bplot_data.bplot_contents.Split(new string[]{"\r\n"},StringSplitOptions.None);
                 bplot_data.bplot_contents = "";
                 foreach(var ln in list)

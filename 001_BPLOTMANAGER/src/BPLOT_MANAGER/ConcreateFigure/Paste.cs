@@ -55,7 +55,7 @@ namespace BPLOT_BUILDER.ConcreateFigure
             else
                 values[1] = y;
 
-            ret = string.Format("paste {0} {1} {2} {3} {4}\r\n", this.fileName, values[0], values[1], this.scaleX, this.scaleY);
+            ret += string.Format("paste {0} {1} {2} {3} {4}\r\n", this.fileName, values[0], values[1], this.scaleX, this.scaleY);
 
             return ret;
         }
