@@ -636,11 +636,14 @@ namespace BPLOT_BUILDER
             foreach (var el in bplot_data.elements.Where(el => el.selected))
             {
                 el.shapes.ForEach(s => s.Visibility = Visibility.Hidden);
+                //点字はbraillesに点を持つ
+                (el as BPLOT_BUILDER.ConcreateElement.Braille)?.brailles.SelectMany(bs => bs).ToList().ForEach(s => s.Visibility = Visibility.Hidden);
                 el.deleted =true;
             }
             foreach (var f in bplot_data.figures.Where(f=>f.selected))
             {
                 f.ellipses.ForEach(el=>el.Visibility = Visibility.Hidden);
+                (f as BPLOT_BUILDER.ConcreateFigure.Braille)?.brailles.SelectMany(bs => bs).ToList().ForEach(s => s.Visibility = Visibility.Hidden);
                 f.deleted =true;
             }
         }
