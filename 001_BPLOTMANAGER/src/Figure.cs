@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Media;
 using System.Text.RegularExpressions;
@@ -375,7 +376,7 @@ namespace BPLOT_BUILDER
             double moveY = this.MoveY;
             if (moveX != 0 || moveY != 0)
             {
-                ret += String.Format("\r\norigin {0:f4} {1:f4} 1 1\r\n", moveX.ToString(), (-moveY).ToString());
+                ret += String.Format(CultureInfo.InvariantCulture, "\r\norigin {0:f4} {1:f4} 1 1\r\n", moveX, -moveY);
             }
 
             foreach (var line in bplot_lines)
@@ -384,7 +385,7 @@ namespace BPLOT_BUILDER
             }
             if (moveX != 0 || moveY != 0)
             {
-                ret +=  String.Format("\r\norigin {0:f4} {1:f4} 1 1\r\n", (-moveX).ToString(), (moveY).ToString());
+                ret +=  String.Format(CultureInfo.InvariantCulture, "\r\norigin {0:f4} {1:f4} 1 1\r\n", -moveX, moveY);
             }
 
             return ret;

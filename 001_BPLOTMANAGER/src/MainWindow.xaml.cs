@@ -78,6 +78,10 @@ namespace BPLOT_BUILDER
                 {
                     bplot_data.SetBitmapFromPath();
                 }
+                else
+                {
+                    MessageBox.Show(state.StandardError, "BPLOT ERROR", MessageBoxButton.OK, MessageBoxImage.Hand);
+                }
 
             }
             else if (target == 2)  //edit
@@ -157,7 +161,7 @@ namespace BPLOT_BUILDER
                 rect = new Rectangle();
                 canvas.Children.Add(rect);
             }
-            else if (btn_dot.IsChecked.Value)
+            else if (btn_dot.IsChecked.Value && mouse_down_position.X >= 0) //余白の外(-1,-1)には打たない
             {
                 ellipse = new Ellipse();
 
@@ -179,7 +183,7 @@ namespace BPLOT_BUILDER
                 polygon.Stroke = Brushes.White;
                 canvas.Children.Add(polygon);
             }
-            else if (btn_polyline.IsChecked.Value)
+            else if (btn_polyline.IsChecked.Value && mouse_down_position.X >= 0) //余白の外(-1,-1)には打たない
             {
 
 
@@ -436,6 +440,12 @@ namespace BPLOT_BUILDER
             var combo = cmb_dot_size.SelectedIndex;
             direction = -1;
 
+            //余白の外で押したときは図形を足さない
+            if (mouse_down_position.X < 0 && mouse_down_position.Y < 0)
+            {
+                return;
+            }
+
             if (Math.Abs(mouse_down_position.X - e.GetPosition(canvas).X) < 20)
             {
                 if (Math.Abs(mouse_down_position.Y - e.GetPosition(canvas).Y) < 20)
@@ -489,7 +499,7 @@ namespace BPLOT_BUILDER
         {
             if (bplot_data==null){return;}
             var list = bplot_data.elements.Where(el => el.selected).ToList();
-            var list2 = bplot_data.figures.Where(el=>el.selected).ToList();
+            var list2 = bplot_data.figures.Where(el=>el.selected && el.canMove()).ToList();
             switch (e.Key)
             {
                 case Key.Left:
@@ -574,7 +584,6 @@ namespace BPLOT_BUILDER
                         if (MessageBox.Show("\""+path+"\"は存在します。上書きしますか？","ファイルの上書き",MessageBoxButton.YesNo,MessageBoxImage.Question)==MessageBoxResult.No){
                             return;
                         }
-                        File.Delete(path);
                     }
                     ProcessState state = BplotConnect.create_edel_file(bplot_data.bplot_path);
                     
@@ -591,6 +600,8 @@ namespace BPLOT_BUILDER
                     
                     try
                     {
+                        //上書きする前のファイルはBPLOTが成功してから消す
+                        File.Delete(path);
                         File.Copy(bplot_data.ps_path, path);
                     }
                     catch
@@ -664,7 +675,6 @@ namespace BPLOT_BUILDER
                     {
                         return;
                     }
-                    File.Delete(path);
                 }
                 
                 ProcessState state = BplotConnect.create_postscript_file(bplot_data.bplot_path);
@@ -683,6 +693,8 @@ namespace BPLOT_BUILDER
                 
                 try
                 {
+                    //上書きする前のファイルはBPLOTが成功してから消す
+                    File.Delete(path);
                     File.Copy(bplot_data.ps_path, path);
                 }
                 catch
@@ -748,7 +760,13 @@ namespace BPLOT_BUILDER
             
             
             
-            BplotConnect.create_out_file(bplot_data.bplot_path);
+            ProcessState state = BplotConnect.create_out_file(bplot_data.bplot_path);
+            //BPLOTが失敗したら前の.outを送らない
+            if (state.ExitCode != 0)
+            {
+                MessageBox.Show(state.StandardError, "BPLOT ERROR", MessageBoxButton.OK, MessageBoxImage.Hand);
+                return;
+            }
 
             PRINT_DIALOG pdialog = new PRINT_DIALOG(new string[] { path });
             pdialog.ShowDialog();
@@ -916,7 +934,15 @@ namespace BPLOT_BUILDER
                 //選んだ画像がすでにdirのものならコピーしない
                 if (!string.Equals(System.IO.Path.GetFullPath(path), System.IO.Path.GetFullPath(bplot_data.dir+"\\"+filename), StringComparison.OrdinalIgnoreCase))
                 {
-                    File.Copy(path,bplot_data.dir+"\\"+filename);
+                    try
+                    {
+                        File.Copy(path,bplot_data.dir+"\\"+filename);
+                    }
+                    catch (IOException ex)
+                    {
+                        MessageBox.Show(ex.Message, "エラー", MessageBoxButton.OK, MessageBoxImage.Hand);
+                        return;
+                    }
                 }
                 var list = bplot_data.bplot_contents.Split(new string[]{"\r\n"},StringSplitOptions.None);
                 bplot_data.bplot_contents = "";

@@ -27,7 +27,7 @@ namespace BPLOT_BUILDER
 
         public int[] dataBits
         {
-            get { return new int[] { 4, 5, 6, 7, 8 }; }
+            get { return new int[] { 5, 6, 7, 8 }; }
         }
 
         public double[] stopBits
@@ -208,10 +208,22 @@ namespace BPLOT_BUILDER
         /// <summary>出力ファイルの内容をシリアルポートへ送る</summary>
         public void print_out()
         {
+            //ポートが一つもないときは印刷できない
+            if (__serialPort == null)
+            {
+                System.Windows.MessageBox.Show("シリアルポートがありません。", "エラー", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Hand);
+                return;
+            }
             string text = File.ReadAllText(out_files[0]);
             __serialPort.Open();
-            __serialPort.Write(text);
-            __serialPort.Close();
+            try
+            {
+                __serialPort.Write(text);
+            }
+            finally
+            {
+                __serialPort.Close();
+            }
         }
 
         public event PropertyChangedEventHandler PropertyChanged;

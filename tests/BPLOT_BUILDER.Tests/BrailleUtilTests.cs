@@ -13,6 +13,7 @@ namespace BPLOT_BUILDER.Tests
         [InlineData("きゃ", "@*", "きゃ")]
         [InlineData("ぱ", ",U", "ぱ")]
         [InlineData("ﾊﾟﾝ　ｦ", ",U0 9", "ぱん を")]
+        [InlineData("ヴァう゛", "4U\"C", "う゛ぁう゛")]
         public void KanaToNABCC_and_back(string kana, string nabcc, string hiragana)
         {
             Assert.Equal(nabcc, BrailleUtil.KanaToNABCC(kana));

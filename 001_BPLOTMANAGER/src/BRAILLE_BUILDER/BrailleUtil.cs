@@ -224,18 +224,25 @@ namespace BPLOT_BUILDER {
         }
 
         public static string KanaToNABCC(string s) {
-            string r = KanaConverter.KatakanaToHiragana(KanaConverter.HalfwidthKatakanaToHiragana(s));
+            //ゔは表に合わせてう゛にする
+            string r = KanaConverter.KatakanaToHiragana(KanaConverter.HalfwidthKatakanaToHiragana(s)).Replace("ゔ", "う゛");
             string str = "";
             char[] cs = r.ToCharArray();
             for (int i = 0; i < (cs.Length); i++) {
-                if (i + 1 < cs.Length) {
-                    if (cs[i + 1] == 'ぁ' || cs[i + 1] == 'ぃ' || cs[i + 1] == 'ぅ' || cs[i + 1] == 'ぇ' || cs[i + 1] == 'ぉ'
-                        || cs[i + 1] == 'ゃ' || cs[i + 1] == 'ゅ' || cs[i + 1] == 'ょ' || cs[i + 1] == 'ゎ') {
-                        str += KanaCharToNABCC(String.Format("{0}{1}", cs[i], cs[i + 1])); i++;
-                        continue;
+                //別の文字の濁点(う゛)は前の文字と一組にする
+                int n = (cs[i] == 'う' && i + 1 < cs.Length && cs[i + 1] == '゛') ? 2 : 1;
+                if (i + n < cs.Length) {
+                    if (cs[i + n] == 'ぁ' || cs[i + n] == 'ぃ' || cs[i + n] == 'ぅ' || cs[i + n] == 'ぇ' || cs[i + n] == 'ぉ'
+                        || cs[i + n] == 'ゃ' || cs[i + n] == 'ゅ' || cs[i + n] == 'ょ' || cs[i + n] == 'ゎ') {
+                        //組が表になければ一文字ずつ読む
+                        string nabcc = KanaCharToNABCC(new string(cs, i, n + 1));
+                        if (nabcc != "") {
+                            str += nabcc; i += n;
+                            continue;
+                        }
                     }
                 }
-                str += KanaCharToNABCC(String.Format("{0}", cs[i]));
+                str += KanaCharToNABCC(new string(cs, i, n)); i += n - 1;
             }
             return str;
         }

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Shapes;
@@ -55,14 +56,15 @@ namespace BPLOT_BUILDER.ConcreateElement
 
             //点字の文字列の系を計算する
             this.bounds.Width = (str.Length - 1) * WIDTH
-                        + str.Length * WIDTH2;
+                        + str.Length * WIDTH2
+                        + 10;
 
             //高さは常に一定
-            this.bounds.Height = HEIGHT;
+            this.bounds.Height = HEIGHT + 10;
 
             //全体の外接矩形を置き直す
-            Canvas.SetLeft(this.bounds, this.position.X);
-            Canvas.SetTop(this.bounds, this.position.Y);
+            Canvas.SetLeft(this.bounds, this.position.X - 5);
+            Canvas.SetTop(this.bounds, this.position.Y - 5);
 
 
             this.bounds.Visibility = System.Windows.Visibility.Visible;
@@ -120,7 +122,7 @@ namespace BPLOT_BUILDER.ConcreateElement
                 ret += string.Format("\r\nfmt {0} {1}\r\n", fmtRow, fmtCol);
 
             //cmX cmYは、四捨五入
-            ret += string.Format("brl {0:f2} {1:f2} {2}\r\n", cmX, cmY, this.str);
+            ret += string.Format(CultureInfo.InvariantCulture, "brl {0:f2} {1:f2} {2}\r\n", cmX, cmY, this.str);
 
             return ret;
         }

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -103,7 +104,7 @@ namespace BPLOT_BUILDER.ConcreateElement
 
             foreach (Point p in polyline.Points)
             {
-                ret += string.Format("{0:f2} {1:f2}\r\n", PixcelToCmX(p.X), PixcelToCmY(p.Y));
+                ret += string.Format(CultureInfo.InvariantCulture, "{0:f2} {1:f2}\r\n", PixcelToCmX(p.X), PixcelToCmY(p.Y));
             }
             ret += string.Format("9999 0");
             return ret;

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Ink;
@@ -31,7 +32,7 @@ namespace BPLOT_BUILDER.ConcreateElement
         // 点の命令文字列は、 dot 命令と plot 命令の二つ
         public override string get_bplot_str()
         {
-            return string.Format("dot {0}\r\nplot {1:f2} {2:f2}\r\n", dot_size, PixcelToCmX(this.point.X), PixcelToCmY(this.point.Y));
+            return string.Format(CultureInfo.InvariantCulture, "dot {0}\r\nplot {1:f2} {2:f2}\r\n", dot_size, PixcelToCmX(this.point.X), PixcelToCmY(this.point.Y));
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Windows;
 using System.Windows.Ink;
 
@@ -35,21 +36,21 @@ namespace BPLOT_BUILDER.ConcreateFigure
             string[] values = new string[4];
             string ret = "";
             if (this.MoveX != 0)
-                values[0] = string.Format("{0}+{1}", x0, MoveX);
+                values[0] = string.Format(CultureInfo.InvariantCulture, "{0}+{1}", x0, MoveX);
             else
                 values[0] = x0;
 
             if (this.MoveY != 0)
-                values[1] = string.Format("{0}-{1}", y0, this.MoveY);
+                values[1] = string.Format(CultureInfo.InvariantCulture, "{0}-{1}", y0, this.MoveY);
             else
                 values[1] = y0;
 
             if (this.ChangedSizeW != 0)
-                values[2] = string.Format("{0}+{1}", width, ChangedSizeW / 2);
+                values[2] = string.Format(CultureInfo.InvariantCulture, "{0}+{1}", width, ChangedSizeW / 2);
             else
                 values[2] = width;
             if (this.ChangedSizeH != 0)
-                values[3] = string.Format("{0}+{1}", height, ChangedSizeH / 2);
+                values[3] = string.Format(CultureInfo.InvariantCulture, "{0}+{1}", height, ChangedSizeH / 2);
             else
                 values[3] = height;
 

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Ink;
@@ -44,14 +45,14 @@ namespace BPLOT_BUILDER.ConcreateFigure
             this.brailles = brailles;
 
             //点字の文字列の系を計算する
-            this.bounds.Width = (str.Length - 1) * WIDTH + str.Length * WIDTH2;
+            this.bounds.Width = (str.Length - 1) * WIDTH + str.Length * WIDTH2 + 10;
 
             //高さは常に一定
-            this.bounds.Height = HEIGHT;
+            this.bounds.Height = HEIGHT + 10;
 
             //全体の外接矩形を置き直す
-            Canvas.SetLeft(this.bounds, this.position.X);
-            Canvas.SetTop(this.bounds, this.position.Y);
+            Canvas.SetLeft(this.bounds, this.position.X - 5);
+            Canvas.SetTop(this.bounds, this.position.Y - 5);
 
 
             bounds.Visibility = System.Windows.Visibility.Visible;
@@ -63,12 +64,12 @@ namespace BPLOT_BUILDER.ConcreateFigure
             string[] values = new string[2];
 
             if (this.MoveX != 0)
-                values[0] = x + "+" + MoveX;
+                values[0] = x + "+" + MoveX.ToString(CultureInfo.InvariantCulture);
             else
                 values[0] = x;
 
             if (this.MoveY != 0)//マイナスをつける
-                values[1] = y + "+" + (-MoveY);
+                values[1] = y + "+" + (-MoveY).ToString(CultureInfo.InvariantCulture);
             else
                 values[1] = y;
 

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Windows;
 using System.Windows.Ink;
 
@@ -43,22 +44,22 @@ namespace BPLOT_BUILDER.ConcreateFigure
             string[] values = new string[4];
 
             if (this.MoveX != 0)
-                values[0] = centerX + "+" + MoveX;
+                values[0] = centerX + "+" + MoveX.ToString(CultureInfo.InvariantCulture);
             else
                 values[0] = centerX;
 
             if (this.MoveY != 0)
-                values[1] = centerY + "+" + (-this.MoveY);
+                values[1] = centerY + "+" + (-this.MoveY).ToString(CultureInfo.InvariantCulture);
             else
                 values[1] = centerY;
 
             if (this.ChangedSizeW != 0)
-                values[2] = r + "+" + ChangedSizeW / 2;
+                values[2] = r + "+" + (ChangedSizeW / 2).ToString(CultureInfo.InvariantCulture);
             else
                 values[2] = r;
 
             if (this.ChangedSizeH != 0)
-                values[3] = r + "+" + ChangedSizeH / 2;
+                values[3] = r + "+" + (ChangedSizeH / 2).ToString(CultureInfo.InvariantCulture);
             else
                 values[3] = r;
 

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Windows;
 using System.Windows.Ink;
 
@@ -46,12 +47,12 @@ namespace BPLOT_BUILDER.ConcreateFigure
             string[] values = new string[4];
 
             if (this.MoveX != 0)
-                values[0] = x + "+" + MoveX;
+                values[0] = x + "+" + MoveX.ToString(CultureInfo.InvariantCulture);
             else
                 values[0] = x;
 
             if (this.MoveY != 0) //マイナスをつける
-                values[1] = y + "+" + (-MoveY);
+                values[1] = y + "+" + (-MoveY).ToString(CultureInfo.InvariantCulture);
             else
                 values[1] = y;
 

@@ -1,3 +1,4 @@
+using System;
 using System.Windows.Controls;
 
 namespace BPLOT_BUILDER.ConcreateElement
@@ -49,9 +50,9 @@ namespace BPLOT_BUILDER.ConcreateElement
             var cmW = PixcelToCmW(radiusW / 2);
             var cmH = PixcelToCmH(radiusH / 2);
             if (radiusW == radiusH)
-                str += $"circle {cmX:f2} {cmY:f2} {cmW:f2} {0} {360} {2.2}";
+                str += FormattableString.Invariant($"circle {cmX:f2} {cmY:f2} {cmW:f2} {0} {360} {2.2}");
             else
-                str += $"ellipse {cmX:f2} {cmY:f2} {cmW:f2} {cmH:f2} {0} {360} {2.2}";
+                str += FormattableString.Invariant($"ellipse {cmX:f2} {cmY:f2} {cmW:f2} {cmH:f2} {0} {360} {2.2}");
             return str;
         }
     }

@@ -63,7 +63,7 @@ namespace BPLOT_BUILDER.ConcreateElement
             var scmY = PixcelToCmY(startY);
             var ecmX = PixcelToCmX(endX);
             var ecmY = PixcelToCmY(endY);
-            str += $"line {scmX:f2} {scmY:f2} {ecmX:f2} {ecmY:f2} 2.2";
+            str += FormattableString.Invariant($"line {scmX:f2} {scmY:f2} {ecmX:f2} {ecmY:f2} 2.2");
             return str;
         }
         public override bool is_contain(double x, double y)
@@ -73,6 +73,12 @@ namespace BPLOT_BUILDER.ConcreateElement
             int right = (startX > endX) ? startX : endX;
             int top = (startY < endY) ? startY : endY;
             int bottom = (startY > endY) ? startY : endY;
+
+            //垂直・水平な線は矩形に幅がなく傾きも使えないので、線からの距離で確かめる
+            if (left == right)
+                return top <= y && y <= bottom && Math.Abs(x - left) < 20;
+            if (top == bottom)
+                return left <= x && x <= right && Math.Abs(y - top) < 20;
 
             //座標が矩形の外 
             if (x < left || right < x || y < top || bottom < y)
@@ -109,18 +115,18 @@ namespace BPLOT_BUILDER.ConcreateElement
             //左下 - 右上
             if (start.Y > end.Y)
             {
-                line.X1 = Canvas.GetLeft(bounds) - 5;
-                line.Y1 = Canvas.GetTop(bounds) + bounds.Height - 5;
-                line.X2 = Canvas.GetLeft(bounds) + bounds.Width - 5;
-                line.Y2 = Canvas.GetTop(bounds) - 5;
+                line.X1 = Canvas.GetLeft(bounds);
+                line.Y1 = Canvas.GetTop(bounds) + bounds.Height;
+                line.X2 = Canvas.GetLeft(bounds) + bounds.Width;
+                line.Y2 = Canvas.GetTop(bounds);
             }
             //左上 - 右下
             else
             {
-                line.X1 = Canvas.GetLeft(bounds) - 5;
-                line.Y1 = Canvas.GetTop(bounds) - 5;
-                line.X2 = Canvas.GetLeft(bounds) + bounds.Width - 5;
-                line.Y2 = Canvas.GetTop(bounds) + bounds.Height - 5;
+                line.X1 = Canvas.GetLeft(bounds);
+                line.Y1 = Canvas.GetTop(bounds);
+                line.X2 = Canvas.GetLeft(bounds) + bounds.Width;
+                line.Y2 = Canvas.GetTop(bounds) + bounds.Height;
             }
             //命令の座標も線に合わせる
             __startX = (int)line.X1; __startY = (int)line.Y1; __endX = (int)line.X2; __endY = (int)line.Y2;
