@@ -38,7 +38,7 @@ namespace BPLOT_BUILDER
                 var path = args[1];
                 bplot_data = new BplotData(path,canvas);
                     ProcessState state = BplotConnect.create_bitmap_file(bplot_data.bplot_path);
-                    if (state.ExitCode==-99){
+                    if (state.ExitCode==-BplotConnect.EXITCODE_BPLOT_FAILD){
                         MessageBox.Show("BPLOT.exeの起動に失敗しました","BPLOT ERROR",MessageBoxButton.OK,MessageBoxImage.Hand);
                         return;
                     }
@@ -728,7 +728,7 @@ namespace BPLOT_BUILDER
                 bplot_data = new BplotData(path,canvas);
                 bplot_data.kana = btn_Kana.IsChecked.Value;
                     ProcessState state = BplotConnect.create_bitmap_file(bplot_data.bplot_path);
-                    if (state.ExitCode==-99){
+                    if (state.ExitCode==-BplotConnect.EXITCODE_BPLOT_FAILD){
                         MessageBox.Show("BPLOT.exeの起動に失敗しました","BPLOT ERROR",MessageBoxButton.OK,MessageBoxImage.Hand);
                         return;
                     }
@@ -902,7 +902,7 @@ namespace BPLOT_BUILDER
             bplot_data = new BplotData(canvas);
             bplot_data.kana = btn_Kana.IsChecked.Value;
                     ProcessState state = BplotConnect.create_bitmap_file(bplot_data.bplot_path);
-                    if (state.ExitCode==-99){
+                    if (state.ExitCode==-BplotConnect.EXITCODE_BPLOT_FAILD){
                         MessageBox.Show("BPLOT.exeの起動に失敗しました","BPLOT ERROR",MessageBoxButton.OK,MessageBoxImage.Hand);
                         return;
                     }
