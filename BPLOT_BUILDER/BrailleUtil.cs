@@ -449,10 +449,10 @@ namespace BPLOT_BUILDER {
             if (!BRAILLE_DIC.ContainsKey(c)) {
                 c = ' ';
             }
-            bool[] tmp = BRAILLE_DIC[c];
+            bool[] dots = BRAILLE_DIC[c];
             Shape[] shapes = GetShapeArray();
             for (int i = 0; i < 6; i++) {
-                if (!tmp[i]) {
+                if (!dots[i]) {
                     shapes[i].Visibility = System.Windows.Visibility.Hidden;
                 }
             }

@@ -5,10 +5,10 @@ namespace BPLOT_BUILDER.ConcreateElement
 {
     class Circle : Element
     {
-        private new double centerX { get { return Canvas.GetLeft(this.bounds) + (this.bounds.Width / 2); } }
-        private new double centerY { get { return Canvas.GetTop(this.bounds) + (this.bounds.Height / 2); } }
-        private double radiusW { get { return this.bounds.Width - 10; } }
-        private double radiusH { get { return this.bounds.Height - 10; } }
+        private double centerX { get { return Canvas.GetLeft(this.bounds) + (this.bounds.Width / 2); } }
+        private double centerY { get { return Canvas.GetTop(this.bounds) + (this.bounds.Height / 2); } }
+        private double diameterW { get { return this.bounds.Width - 10; } }
+        private double diameterH { get { return this.bounds.Height - 10; } }
         private int pitch { get; set; }
         public Circle(int pitch, int dot_size, System.Windows.Shapes.Ellipse s, bool a4): base(dot_size, a4)
         {
@@ -35,8 +35,8 @@ namespace BPLOT_BUILDER.ConcreateElement
             int result = base.Change_Scale(corner, p);
             if (this.shapes.Count == 0 || this.shapes[0] as System.Windows.Shapes.Ellipse == null) return -1;
             var e = this.shapes[0] as System.Windows.Shapes.Ellipse;
-            e.Width = radiusW;
-            e.Height = radiusH;
+            e.Width = diameterW;
+            e.Height = diameterH;
             Canvas.SetLeft(e, Canvas.GetLeft(bounds) + 5);
             Canvas.SetTop(e, Canvas.GetTop(bounds) + 5);
             return result;
@@ -47,12 +47,12 @@ namespace BPLOT_BUILDER.ConcreateElement
             str += $"dot {dot_size}\r\n";
             var cmX = PixcelToCmX(centerX);
             var cmY = PixcelToCmY(centerY);
-            var cmW = PixcelToCmW(radiusW / 2);
-            var cmH = PixcelToCmH(radiusH / 2);
-            if (radiusW == radiusH)
-                str += FormattableString.Invariant($"circle {cmX:f2} {cmY:f2} {cmW:f2} {0} {360} {2.2}");
+            var cmW = PixcelToCmW(diameterW / 2);
+            var cmH = PixcelToCmH(diameterH / 2);
+            if (diameterW == diameterH)
+                str += FormattableString.Invariant($"circle {cmX:f2} {cmY:f2} {cmW:f2} 0 360 2.2");
             else
-                str += FormattableString.Invariant($"ellipse {cmX:f2} {cmY:f2} {cmW:f2} {cmH:f2} {0} {360} {2.2}");
+                str += FormattableString.Invariant($"ellipse {cmX:f2} {cmY:f2} {cmW:f2} {cmH:f2} 0 360 2.2");
             return str;
         }
     }
