@@ -408,7 +408,7 @@ namespace BPLOT_BUILDER
                 else if (btn_polygon.IsChecked.Value)
                 {
                     polygon.Points.Clear();
-                    var num = (int)(cmb_polySize.SelectedItem as int?);
+                    var num = (int)cmb_polySize.SelectedItem;
                     var r = Math.Sqrt(Math.Pow(mouse_down_position.X - pos.X, 2) + Math.Pow(mouse_down_position.Y - pos.Y, 2));
                     var p1 = mouse_down_position.X;
                     var p2 = mouse_down_position.Y - r;

@@ -12,7 +12,7 @@ namespace BPLOT_BUILDER {
             if (els == null || figs == null) {
                 return Visibility.Hidden;
             }
-            return els.Where(e => e.selected).Count() + figs.Where(f => f.selected).Count() == 1 ? (object)Visibility.Visible : (object)Visibility.Hidden;
+            return els.Where(e => e.selected).Count() + figs.Where(f => f.selected).Count() == 1 ? Visibility.Visible : Visibility.Hidden;
         }
 
         public object[] ConvertBack(object value, Type[] targetTypes, object parameter, System.Globalization.CultureInfo culture) {

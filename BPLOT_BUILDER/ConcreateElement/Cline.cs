@@ -100,13 +100,13 @@ namespace BPLOT_BUILDER.ConcreateElement
             string ret = "";
 
             ret += string.Format("dot {0}\r\n", this.dot_size);
-            ret += string.Format("cline 2.2\r\n");
+            ret += "cline 2.2\r\n";
 
             foreach (Point p in polyline.Points)
             {
                 ret += string.Format(CultureInfo.InvariantCulture, "{0:f2} {1:f2}\r\n", PixcelToCmX(p.X), PixcelToCmY(p.Y));
             }
-            ret += string.Format("9999 0");
+            ret += "9999 0";
             return ret;
         }
 

@@ -85,7 +85,7 @@ namespace BPLOT_BUILDER.ConcreateElement
                 return false;
 
             //傾き
-            double a = (double)(startY - endY) / (double)(startX - endX);
+            double a = (double)(startY - endY) / (startX - endX);
             //切片b
             double b = -startX * a + startY;
             //誤差の幅で一次関数この上か判定 

@@ -30,7 +30,7 @@ namespace BPLOT_BUILDER.ConcreateElement
         {
             string str = "";
             str += $"dot {dot_size}\r\n";
-            str += FormattableString.Invariant($"polygon {polySize} {PixcelToCmX(position.X):f2} {PixcelToCmY(position.Y):f2} {PixcelToCmW(Math.Abs(polygon.Points[0].Y - position.Y)):f2} {2.2}");
+            str += FormattableString.Invariant($"polygon {polySize} {PixcelToCmX(position.X):f2} {PixcelToCmY(position.Y):f2} {PixcelToCmW(Math.Abs(polygon.Points[0].Y - position.Y)):f2} 2.2");
             return str;
         }
 

@@ -48,7 +48,7 @@ namespace BPLOT_BUILDER.ConcreateElement
             var cmY = PixcelToCmY(center.Y);
             var cmW = PixcelToCmW(w);
             var cmH = PixcelToCmH(h);
-            str += FormattableString.Invariant($"box {cmX:f2} {cmY:f2} {cmW:f2} {cmH:f2} {2.2}");
+            str += FormattableString.Invariant($"box {cmX:f2} {cmY:f2} {cmW:f2} {cmH:f2} 2.2");
             return str;
         }
 
