@@ -1,8 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Ink;
 using System.Windows.Threading;
-using System.Media;
 using BPLOT_BUILDER.Properties;
 using BPLOT_BUILDER.ConcreateFigure;
 using BPLOT_BUILDER.ConcreateElement;

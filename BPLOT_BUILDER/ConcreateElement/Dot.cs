@@ -1,7 +1,6 @@
 using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Ink;
 using System.Windows.Shapes;
 
 namespace BPLOT_BUILDER.ConcreateElement

@@ -2,7 +2,6 @@ using System.Linq;
 using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Ink;
 
 namespace BPLOT_BUILDER.ConcreateFigure
 {

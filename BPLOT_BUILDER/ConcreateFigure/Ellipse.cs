@@ -1,6 +1,5 @@
 using System.Globalization;
 using System.Windows;
-using System.Windows.Ink;
 
 namespace BPLOT_BUILDER.ConcreateFigure
 {
